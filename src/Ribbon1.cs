@@ -1211,6 +1211,19 @@ namespace EZSubtotal
       xlApp.ScreenUpdating = true;  // needed for SplitSelect.
         }
     
+
+        /// <summary>
+        /// Hooks the application events to the sheet and book handlers; while isProcessing is
+        /// raised they do nothing.
+        /// </summary>
+        private void ApplyGlobalEventHandlers()
+        {
+            Excel.Application xlApp = Globals.ThisAddIn.Application;
+            xlApp.SheetActivate += delegate(object Sh) { if (!isProcessing) { SheetChange(Sh); } };
+            xlApp.WorkbookActivate += delegate(Excel.Workbook Wb) { if (!isProcessing) { WorkbookActivate(Wb); } };
+            xlApp.WorkbookBeforeClose += delegate(Excel.Workbook Wb, ref bool Cancel) { if (!isProcessing) { BeforeBookClose(Wb, ref Cancel); } };
+            xlApp.WorkbookOpen += delegate(Excel.Workbook Wb) { if (!isProcessing) { BookChange(Wb); } };
+        }
     
         private void BookChange(object ws)
         {
