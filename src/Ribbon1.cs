@@ -2832,6 +2832,7 @@ namespace EZSubtotal
       {
         Row1Color.Checked = false;
       }
+      isProcessing = false;
       xlApp.ScreenUpdating = true;
     }
     // Set non-add-in Shading Color
@@ -3403,6 +3404,7 @@ namespace EZSubtotal
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
             Excel.Range cell = w1.Cells[1, 1] as Excel.Range;
             cell.Select();
+            isProcessing = false;
             xlApp.ScreenUpdating = true;
         }
 
