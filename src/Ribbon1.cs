@@ -1210,7 +1210,6 @@ namespace EZSubtotal
             isProcessing = false;
       xlApp.ScreenUpdating = true;  // needed for SplitSelect.
         }
-    
 
         /// <summary>
         /// Hooks the application events to the sheet and book handlers; while isProcessing is
