@@ -317,15 +317,16 @@ namespace EZSubtotal.Tests
             h.Open(wb => { Host.List(wb); Host.Var(Host.List(wb, "Styled"), "XCStyles", "1"); });
             h.App.Runs.Clear();
             h.Ribbon.Format.PerformClick();
+            Assert.Equal(new[] { "EZFormat.xla!XCStylesAdd" }, h.Macros());
+
             h.Sheet("Styled");
             h.App.Runs.Clear();
-            ((Microsoft.Office.Interop.Excel.Range)((Microsoft.Office.Interop.Excel.Worksheet)h.App.ActiveSheet).Cells[3, 3]).Select();
             h.Ribbon.Format.PerformClick();
             Assert.Equal(new[] { "EZFormat.xla!XCStylesAdd", "EZSubtotal.xla!DeleteSheetVars" }, h.Macros());
             ((Microsoft.Office.Interop.Excel.Range)((Microsoft.Office.Interop.Excel.Worksheet)h.App.ActiveSheet).Cells[3, 3]).Select();
             h.Ribbon.FormatNoSubtotal.PerformClick();
             Assert.Equal("EZFormat.xla!XCStylesAdd", h.Macros().Last());
-            Assert.Equal(1, h.App.ActiveCell.Row + h.App.ActiveCell.Column - 1);
+            Assert.Equal(new[] { 1, 1 }, new[] { h.App.ActiveCell.Row, h.App.ActiveCell.Column });
         }
 
         [Fact]
