@@ -31,9 +31,13 @@ namespace EZSubtotal
                 Excel.Worksheet ws = ActiveSheet();
                 if (sheet != "")
                 {
-                    ws = Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets.Find(w => w.Name == sheet);
+                    ws = null;
+                    foreach (Excel.Worksheet w in Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets)
+                    {
+                        if (w.Name == sheet) { ws = w; break; }
+                    }
                 }
-                return ws.Names.Item(name).RefersTo.TrimStart('=').Trim('"');
+                return string.Format("{0}", ws.Names.Item(name).RefersTo).TrimStart('=').Trim('"');
             }
             catch
             {

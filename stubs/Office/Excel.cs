@@ -1,7 +1,8 @@
 /*
  * Stand-in for Excel (Microsoft.Office.Interop.Excel), which cannot run here. Workbooks are real
- * .xlsx files read through ClosedXML; a macro add-in (.xla) is a placeholder file that lists the
- * macros it holds, and Application.Run records a call to such a macro instead of running VBA.
+ * .xlsx files read through ClosedXML, which computes their formulas on opening as Excel does, so
+ * Value2 of a formula cell is its result; a macro add-in (.xla) is a placeholder file that lists
+ * the macros it holds, and Application.Run records a call to such a macro instead of running VBA.
  * Only the members the add-in calls, plus the host's part: activating books and sheets and
  * closing books, raising the events Excel raises.
  */
@@ -167,6 +168,7 @@ namespace Microsoft.Office.Interop.Excel
                 return;
             }
             XLWorkbook xl = new XLWorkbook(path);
+            xl.RecalculateAllFormulas();
             foreach (IXLWorksheet ws in xl.Worksheets)
             {
                 Worksheets.Add(new Worksheet(app, this, ws));
@@ -295,7 +297,7 @@ namespace Microsoft.Office.Interop.Excel
             get { return ws.xl.Cell(top, left); }
         }
 
-        /// <summary>Numbers as double, text as string, empty as null.</summary>
+        /// <summary>Numbers as double, text as string, empty as null; a formula cell gives its result.</summary>
         public object Value2
         {
             get
