@@ -1487,7 +1487,7 @@ namespace EZSubtotal
             SheetChange(ws);
             // Last column plus last row below 3 means a single cell at most: 1 + 1 = 2 for a sheet
             // whose used area is just A1.
-            if (ExcelHelper.getLastColumn() + ExcelHelper.getLastRow() < 3)
+            if (ws != null && ExcelHelper.getLastColumn() + ExcelHelper.getLastRow() < 3)
             {
                 SubinPlace.Enabled = false;
             }
@@ -1497,8 +1497,8 @@ namespace EZSubtotal
         /// Central refresh after the active sheet changes. The order matters: SetButtons first sets
         /// baseline states from the SubtotalSheet variable, then the blocks below only switch
         /// controls off for special cases (the Introduction sheet, statistics sheets, headers below
-        /// row 1, unoutlined data), and Hide and Order are switched on for every sheet at the end.
-        /// The argument is not read; the active sheet is looked up again.
+        /// row 1, unoutlined data), and Hide and Order are switched on for every worksheet at the
+        /// end. The argument is not read; the active sheet is looked up again.
         /// </summary>
         private void SheetChange(object ws1)
     {
@@ -1521,6 +1521,11 @@ namespace EZSubtotal
       // Determine if the worksheet is the Introduction worksheet or not
       Excel.Application xlApp = Globals.ThisAddIn.Application;
       Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
+      // A chart sheet is no worksheet: SetButtons has found no data and switched the groups off.
+      if (w1 == null)
+      {
+        return;
+      }
       bool intro = true;
       // intro ends up true for every sheet not named Introduction, and only that one name disables
       // the two split buttons.
@@ -1593,7 +1598,7 @@ namespace EZSubtotal
                 else { this.FieldTotal.Enabled = false; }
             }
             else { this.FieldTotal.Enabled = false; }
-            // These two are switched on for every sheet, overriding what SetButtons chose for
+            // These two are switched on for every worksheet, overriding what SetButtons chose for
             // group5.
             this.Hide.Enabled = true;
             this.Order.Enabled = true;
@@ -2942,6 +2947,7 @@ namespace EZSubtotal
             {
                 MsgUninstall();    // Add-in not working
             }
+            fm25.Dispose();
             return okfield;
         }
     
@@ -2960,6 +2966,7 @@ namespace EZSubtotal
             {
                 MsgUninstall();    // Add-in not working
             }
+            fm25.Dispose();
             return okfield;
         }
 

@@ -3,7 +3,7 @@
  * loads the .xla add-ins named on the command line (as Excel loads its installed add-ins), creates
  * the add-in through ThisAddIn, raises its ribbons' Load, opens the workbooks named on the command
  * line, then takes typed commands, one a line:
- *   show | click NAME | open PATH | book NAME | sheet NAME | select A1 | close | quit
+ *   show | click NAME | open PATH | book NAME | sheet NAME | chart | select A1 | close | quit
  */
 using System;
 using System.Collections.Generic;
@@ -59,6 +59,7 @@ namespace ExcelHost
                 case "open": app.Workbooks.Open(arg); break;
                 case "book": app.Workbooks[arg].Activate(); break;
                 case "sheet": app.ActiveWorkbook.Worksheets.Single(w => w.Name == arg).Activate(); break;
+                case "chart": app.ActiveWorkbook.Charts.Add(); break;
                 case "select":
                     string letters = new string(arg.ToUpper().TakeWhile(char.IsLetter).ToArray());
                     int col = letters.Aggregate(0, (n, ch) => n * 26 + ch - 'A' + 1);

@@ -79,7 +79,7 @@ namespace Microsoft.Office.Interop.Excel
             return string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         }
 
-        internal void OnSheetActivate(Worksheet ws)
+        internal void OnSheetActivate(object ws)
         {
             if (EnableEvents && SheetActivate != null) { SheetActivate(ws); }
         }
@@ -154,6 +154,7 @@ namespace Microsoft.Office.Interop.Excel
         public readonly string FullName;
         public object ActiveSheet;
         public readonly List<Worksheet> Worksheets = new List<Worksheet>();
+        public readonly Charts Charts;
         /// <summary>The macros an add-in holds: its placeholder file's lines after the first.</summary>
         internal readonly List<string> macros;
 
@@ -162,6 +163,7 @@ namespace Microsoft.Office.Interop.Excel
             this.app = app;
             FullName = path;
             Name = Path.GetFileName(path);
+            Charts = new Charts(app, this);
             if (Name.EndsWith(".xla", StringComparison.OrdinalIgnoreCase))
             {
                 macros = File.ReadAllLines(path).Skip(1).Select(l => l.Trim()).Where(l => l != "").ToList();
@@ -190,6 +192,48 @@ namespace Microsoft.Office.Interop.Excel
             if (cancel) { return; }
             app.Workbooks.books.Remove(this);
             if (app.ActiveWorkbook == this) { app.ActiveWorkbook = app.Workbooks.books.LastOrDefault(); }
+        }
+    }
+
+    /// <summary>The book's chart sheets; Add makes a new one and activates it, as Insert Chart Sheet does.</summary>
+    public class Charts
+    {
+        private readonly Application app;
+        private readonly Workbook book;
+        private int count;
+
+        internal Charts(Application app, Workbook book)
+        {
+            this.app = app;
+            this.book = book;
+        }
+
+        public Chart Add(params object[] options)
+        {
+            Chart chart = new Chart(app, book, "Chart" + ++count);
+            chart.Activate();
+            return chart;
+        }
+    }
+
+    /// <summary>A chart sheet: it holds no cells, so only its name and activating it are here.</summary>
+    public class Chart
+    {
+        private readonly Application app;
+        private readonly Workbook book;
+        public readonly string Name;
+
+        internal Chart(Application app, Workbook book, string name)
+        {
+            this.app = app;
+            this.book = book;
+            Name = name;
+        }
+
+        public void Activate()
+        {
+            book.ActiveSheet = this;
+            app.OnSheetActivate(this);
         }
     }
 

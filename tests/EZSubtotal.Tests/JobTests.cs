@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace EZSubtotal.Tests
 {
@@ -49,7 +50,7 @@ namespace EZSubtotal.Tests
         public void Job04_SheetRefresh()
         {
             Host h = new Host("EZSubtotal.xla");
-            h.Open(wb =>
+            Excel.Workbook book = h.Open(wb =>
             {
                 Host.List(wb);
                 Host.Var(Host.Subtotaled(wb), "SubRowHeight", "1.5");
@@ -72,6 +73,12 @@ namespace EZSubtotal.Tests
             h.Sheet("Introduction");
             Assert.False(r.SplitGroup.Enabled || r.SplitSelect.Enabled || r.FieldTotal.Enabled);
             Assert.False(r.RowHeight15.Checked);
+
+            book.Charts.Add();                      // a chart sheet holds no data: the data groups go off
+            Assert.False(r.Grand.Enabled || r.Hide.Enabled);
+            h.Open(wb => Host.Subtotaled(wb));
+            book.Activate();                        // back to a book whose chart sheet is active
+            Assert.False(r.Grand.Enabled || r.Hide.Enabled);
         }
 
         [Fact]
