@@ -200,7 +200,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         private readonly Application app;
         private readonly Workbook book;
-        private int count;
 
         internal Charts(Application app, Workbook book)
         {
@@ -210,24 +209,22 @@ namespace Microsoft.Office.Interop.Excel
 
         public Chart Add(params object[] options)
         {
-            Chart chart = new Chart(app, book, "Chart" + ++count);
+            Chart chart = new Chart(app, book);
             chart.Activate();
             return chart;
         }
     }
 
-    /// <summary>A chart sheet: it holds no cells, so only its name and activating it are here.</summary>
+    /// <summary>A chart sheet: it holds no cells, so only activating it is here.</summary>
     public class Chart
     {
         private readonly Application app;
         private readonly Workbook book;
-        public readonly string Name;
 
-        internal Chart(Application app, Workbook book, string name)
+        internal Chart(Application app, Workbook book)
         {
             this.app = app;
             this.book = book;
-            Name = name;
         }
 
         public void Activate()
