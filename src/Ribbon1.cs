@@ -1169,7 +1169,7 @@ namespace EZSubtotal
         private void Ribbon1_Load(object sender, RibbonUIEventArgs e)
         {
             // This is run after the RibbonUI is setup.
-            int x = ConnectXLA("TestSUBTOTALXLA", "EZSubtotal");
+            ConnectXLA("TestSUBTOTALXLA", "EZSubtotal");
             
             // SetToolTips runs after the handlers are hooked, and its texts replace the
             // designer's; the format probe below may still replace FormatMenu's supertip.
@@ -1624,8 +1624,6 @@ namespace EZSubtotal
 
     public void startEvents()
     {
-      Excel.Application xlApp = Globals.ThisAddIn.Application;
-      Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
     }
 
     /// <summary>
@@ -1636,7 +1634,6 @@ namespace EZSubtotal
     /// </summary>
     public string getAppFolder(string pkg)
     {
-      string dir;
       string env = System.Environment.GetEnvironmentVariable("ALLUSERSPROFILE");  // C:\ProgramData Win7, C:\Users\All Users XP
       string Win7check = env.ToLower();
       if (!Win7check.EndsWith("programdata"))
@@ -1765,8 +1762,6 @@ namespace EZSubtotal
     private void openExcelFile(string file)
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
-      object num = System.Reflection.Missing.Value;
       xlApp.Workbooks.Open(file, 0, false, 5, "","", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true, false,false);
     }
     /// <summary>
@@ -1803,7 +1798,6 @@ namespace EZSubtotal
             bool enableF = false;
             try
             {
-        Excel.Application xlApp = Globals.ThisAddIn.Application;
                 // RowStart is refreshed first because every outline test below reads row RowStart
                 // + 1.
                 GetLastRow();
@@ -1833,8 +1827,8 @@ namespace EZSubtotal
 
                 // These reads sit inside the try, so a failure here ends in the catch below and
                 // disables the groups.
-                int colen = ExcelHelper.CurRegCol();
-                int rowen = ExcelHelper.CurRegRow();
+                ExcelHelper.CurRegCol();
+                ExcelHelper.CurRegRow();
                 if (ExcelHelper.getVarSheet("","SubtotalSheet") != "")
                 {
                     sheetenabled = true;
@@ -1910,7 +1904,6 @@ namespace EZSubtotal
             // Set items based on whether there is data on the sheet
             try
             {
-        Excel.Application xlApp = Globals.ThisAddIn.Application;
         int collast = ExcelHelper.getLastColumn();
         int rowlast = ExcelHelper.getLastRow();
               // A sum below 3 means the used area ends at A1 (1 + 1 = 2). Nothing can be
