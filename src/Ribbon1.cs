@@ -1287,8 +1287,7 @@ namespace EZSubtotal
         /// </summary>
         public string noBlanks(string value)
         {
-            string newvalue = value.Replace(' ', '_');
-            return newvalue;
+            return value.Replace(' ', '_');
         }
 
 
@@ -1308,10 +1307,7 @@ namespace EZSubtotal
                     newvalue.Append(value[i]);
                 }
             }
-            // string.Format with "{0}" calls the builder's ToString, so this is just the built
-            // text.
-            string outstr = string.Format("{0}", newvalue);
-      return outstr;
+            return newvalue.ToString();
         }
     
 
@@ -1395,7 +1391,7 @@ namespace EZSubtotal
       string[] parts;
             try
             {
-                parts = value.Split(('/'));
+                parts = value.Split('/');
                 if (parts[1] != "")
                 {
                     return true;
@@ -2135,9 +2131,8 @@ namespace EZSubtotal
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
       object num = System.Reflection.Missing.Value;
-      string xcstated = ExcelHelper.getVarSheet("","XCStyles");
       string macro = "ezsubtotal.xla!EZSubtotals";
-      if (xcstated == "1")
+      if (ExcelHelper.getVarSheet("","XCStyles") == "1")
       {
         DialogResult dte = MessageBox.Show("Convert from EZ-Format?","EZ-Format Sheet", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
         // Compares the result's name; only an explicit No cancels, and Yes goes on with the
@@ -2211,8 +2206,7 @@ namespace EZSubtotal
     /// </summary>
     private void SetAddin_Click(object sender, RibbonControlEventArgs e)
     {
-      bool checkval = SetAddin.Checked;
-      if (checkval)
+      if (SetAddin.Checked)
       {
         RegistryUtils.WriteRegKey("NoCommandBars","0"); // Set CommandBars to enable the Addin
       }
@@ -2637,8 +2631,7 @@ namespace EZSubtotal
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
             object num = System.Reflection.Missing.Value;
-      int totbooks = xlApp.Workbooks.Count;
-      if (totbooks == 0) { return; }
+      if (xlApp.Workbooks.Count == 0) { return; }
 
       isProcessing = true;
       try
@@ -2667,8 +2660,7 @@ namespace EZSubtotal
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
       object num = System.Reflection.Missing.Value;
-      int totbooks = xlApp.Workbooks.Count;
-      if (totbooks == 0) { return; }
+      if (xlApp.Workbooks.Count == 0) { return; }
       isProcessing = true;
       try
       {
@@ -2689,8 +2681,7 @@ namespace EZSubtotal
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
       object num = System.Reflection.Missing.Value;
-      int totbooks = xlApp.Workbooks.Count;
-      if (totbooks == 0) { return; }
+      if (xlApp.Workbooks.Count == 0) { return; }
       isProcessing = true;
             // Show all data of subtotaled outlined worksheets and reset the filters
       try
@@ -3121,8 +3112,7 @@ namespace EZSubtotal
             object num = System.Reflection.Missing.Value;
             isProcessing = true;
             // Level numbers start at 4 for button1 because Grand_Click already uses 3.
-            string lvl = string.Format("{0}", 3 + level);
-            RegistryUtils.WriteRegKey("Level", lvl);
+            RegistryUtils.WriteRegKey("Level", string.Format("{0}", 3 + level));
             try
             {
                 xlApp.Run("SetLevel", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
@@ -3216,33 +3206,27 @@ namespace EZSubtotal
         /// </summary>
         private void Total1_Click(object sender, RibbonControlEventArgs e)
         {
-            string name = Total1.Label;
-            RunFormulas(name);
+            RunFormulas(Total1.Label);
         }
         private void Total2_Click(object sender, RibbonControlEventArgs e)
         {
-            string name = Total2.Label;
-            RunFormulas(name);
+            RunFormulas(Total2.Label);
         }
         private void Total3_Click(object sender, RibbonControlEventArgs e)
         {
-            string name = Total3.Label;
-            RunFormulas(name);
+            RunFormulas(Total3.Label);
         }
         private void Total4_Click(object sender, RibbonControlEventArgs e)
         {
-            string name = Total4.Label;
-            RunFormulas(name);
+            RunFormulas(Total4.Label);
         }
         private void Total5_Click(object sender, RibbonControlEventArgs e)
         {
-            string name = Total5.Label;
-            RunFormulas(name);
+            RunFormulas(Total5.Label);
         }
         private void Total6_Click(object sender, RibbonControlEventArgs e)
         {
-            string name = Total6.Label;
-            RunFormulas(name);
+            RunFormulas(Total6.Label);
         }
 
         /// <summary>
@@ -3255,8 +3239,7 @@ namespace EZSubtotal
             // Set the subtotal function; the macro reads the value from the registry
             Excel.Application xlApp = Globals.ThisAddIn.Application;
             object num = System.Reflection.Missing.Value;
-            string curval = string.Format("{0}", total);
-            RegistryUtils.WriteRegKey("Curval", curval);
+            RegistryUtils.WriteRegKey("Curval", string.Format("{0}", total));
             isProcessing = true;
             try
             {
