@@ -949,80 +949,80 @@ namespace EZSubtotal
             // This is to avoid two EZ-Subtotals from appearing.
             try
             {
-                string str_disable = RegistryUtils.ReadRegKey("NoCommandBars");
+                string setting = RegistryUtils.ReadRegKey("NoCommandBars");
                 // Only an exact "0" checks SetAddin; any other value, including a missing one,
                 // leaves it clear. SetAddin_Click writes the same mapping back.
-                if (str_disable == "0")
+                if (setting == "0")
                 {
                     this.SetAddin.Checked = true;
                 }
                 // Load the stored defaults into the check boxes
-                str_disable = RegistryUtils.ReadRegKey("DisplayGridlines");
+                setting = RegistryUtils.ReadRegKey("DisplayGridlines");
                 // The plain flags are stored as "1" for on; anything else leaves the box at its
                 // designer default, unchecked.
-                if (str_disable == "1")
+                if (setting == "1")
                 {
                     this.displaygrid.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("PrintGridlines");
-                if (str_disable == "1")
+                setting = RegistryUtils.ReadRegKey("PrintGridlines");
+                if (setting == "1")
                 {
                     this.PrintGrid.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("ColumnBorders");
-                if (str_disable == "1")
+                setting = RegistryUtils.ReadRegKey("ColumnBorders");
+                if (setting == "1")
                 {
                     this.ColumnBorders.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("SubtotalStyles");
-                if (str_disable == "1")
+                setting = RegistryUtils.ReadRegKey("SubtotalStyles");
+                if (setting == "1")
                 {
                     this.DefaultShade.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("BackgroundColor");
+                setting = RegistryUtils.ReadRegKey("BackgroundColor");
                 // The two background color keys use the opposite test: any value but "0",
                 // including an empty or missing one, checks the box.
-                if (str_disable != "0")
+                if (setting != "0")
                 {
                     this.TotalColor.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("BackgroundColor1");
-                if (str_disable != "0")
+                setting = RegistryUtils.ReadRegKey("BackgroundColor1");
+                if (setting != "0")
                 {
                     this.Row1Color.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("SubtotalBold");
-                if (str_disable == "1")
+                setting = RegistryUtils.ReadRegKey("SubtotalBold");
+                if (setting == "1")
                 {
                     this.DefaultBold.Checked = true;
                 }
-                str_disable = RegistryUtils.ReadRegKey("EditMode");
+                setting = RegistryUtils.ReadRegKey("EditMode");
                 // The AutoFilter default is stored under EditMode; SubinPlace_Click works out this
                 // box again from the same key after each run.
-                if (str_disable == "1")
+                if (setting == "1")
                 {
                     this.DefaultAutoFilter.Checked = true;
                 }
                 // Row height is stored as text and matched exactly, so only "1", "1.25", "1.5",
                 // "1.75" and "2" check a box; "1.50" or "2.0" would check none.
-                str_disable = RegistryUtils.ReadRegKey("SubRowHeight");
-                if (str_disable == "1")
+                setting = RegistryUtils.ReadRegKey("SubRowHeight");
+                if (setting == "1")
                 {
                     this.RowHeight1.Checked = true;
                 }
-                if (str_disable == "1.25")
+                if (setting == "1.25")
                 {
                     this.RowHeight125.Checked = true;
                 }
-                if (str_disable == "1.5")
+                if (setting == "1.5")
                 {
                     this.RowHeight15.Checked = true;
                 }
-                if (str_disable == "1.75")
+                if (setting == "1.75")
                 {
                     this.RowHeight175.Checked = true;
                 }
-                if (str_disable == "2")
+                if (setting == "2")
                 {
                     this.RowHeight2.Checked = true;
                 }
@@ -2134,10 +2134,10 @@ namespace EZSubtotal
       string macro = "ezsubtotal.xla!EZSubtotals";
       if (ExcelHelper.getVarSheet("","XCStyles") == "1")
       {
-        DialogResult dte = MessageBox.Show("Convert from EZ-Format?","EZ-Format Sheet", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+        DialogResult answer = MessageBox.Show("Convert from EZ-Format?","EZ-Format Sheet", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
         // Compares the result's name; only an explicit No cancels, and Yes goes on with the
         // conversion macro.
-        if (dte.ToString() == "No")
+        if (answer.ToString() == "No")
         {
           return;
         }
@@ -2445,20 +2445,20 @@ namespace EZSubtotal
             object num = System.Reflection.Missing.Value;
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
             if (ExcelHelper.getVarSheet("", "StatSheet") != "") { return; }
-            string OffMacrox = "EZSubtotalsOff1";
+            string OffMacro = "EZSubtotalsOff1";
             bool delval = false;
       // RowStart must be current because the level probe reads row RowStart + 1.
       GetLastRow();
       int cntlevel = ExcelHelper.GetOutLineLevel(RowStart+1);
       if (cntlevel == 1)
       {
-        OffMacrox = "EZSubtotalsOn";
+        OffMacro = "EZSubtotalsOn";
         delval = true;
       }
             isProcessing = true;
             try
             {
-                xlApp.Run(OffMacrox, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run(OffMacro, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
             }
             catch
             {
@@ -2811,8 +2811,8 @@ namespace EZSubtotal
             {
                 MsgUninstall();
             }
-      string str_disable = RegistryUtils.ReadRegKey("BackgroundColor1");
-      if (str_disable != "0")
+      string setting = RegistryUtils.ReadRegKey("BackgroundColor1");
+      if (setting != "0")
       {
         Row1Color.Checked = true;
       }
@@ -2838,8 +2838,8 @@ namespace EZSubtotal
             {
                 MsgUninstall();
             }
-      string str_disable = RegistryUtils.ReadRegKey("BackgroundColor");
-      if (str_disable != "0")
+      string setting = RegistryUtils.ReadRegKey("BackgroundColor");
+      if (setting != "0")
       {
         TotalColor.Checked = true;
       }
@@ -2921,17 +2921,17 @@ namespace EZSubtotal
         public int SetTotalValue()
         {
             // Renamed as this is for where a numeric mathematical calculation can exist
-            TotalTypes fm25 = new TotalTypes();  // Initially activate dialog
+            TotalTypes dialog = new TotalTypes();  // Initially activate dialog
             okfield = ExcelHelper.getCurrentColumn();   // Only set this is about to set it
             try
             {
-                fm25.ShowDialog();
+                dialog.ShowDialog();
             }
             catch
             {
                 MsgUninstall();    // Add-in not working
             }
-            fm25.Dispose();
+            dialog.Dispose();
             return okfield;
         }
     
@@ -2940,17 +2940,17 @@ namespace EZSubtotal
         /// </summary>
         public int SetField()
         {
-            Form1 fm25 = new Form1();  // Initially activate dialog
+            Form1 dialog = new Form1();  // Initially activate dialog
             okfield = ExcelHelper.getCurrentColumn();   // Only set this is about to set it
             try
             {
-                fm25.ShowDialog();
+                dialog.ShowDialog();
             }
             catch
             {
                 MsgUninstall();    // Add-in not working
             }
-            fm25.Dispose();
+            dialog.Dispose();
             return okfield;
         }
 
