@@ -1179,14 +1179,14 @@ namespace EZSubtotal
       // Determine if the add-ins ezsplit and ezformat are being used for more functionality.
       // Error occurs if no add-ins are available
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             try
             {
                 // Cleared first so a failed probe leaves it false. It turns true only when Run
                 // returns without an exception; the probe macro's return value is not read.
                 isSplit = false;
                 // Set the Split button in the Menu if the XLA is there
-                xlApp.Run("ezsplit.xla!IsSplitThere", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsplit.xla!IsSplitThere", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 // Enable the split menu as the void function did not fail
                 isSplit = true;
             }
@@ -1195,7 +1195,7 @@ namespace EZSubtotal
             {
                 isFormat = false;
                 // Set the formatting button in the Menu if the XLA is there
-                xlApp.Run("ezformat.xla!IsFormatThere", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezformat.xla!IsFormatThere", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 // Enable the format menu as the void function did not fail
                 isFormat = true;
             }
@@ -1608,10 +1608,10 @@ namespace EZSubtotal
     public void RunTotStr()
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("ezsubtotal.xla!MakeTotStr", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsubtotal.xla!MakeTotStr", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -1649,11 +1649,11 @@ namespace EZSubtotal
     public void OpenSplitFolder()
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             isProcessing = true;        // Inhibit processing of Book and Sheet Activates
             try
             {
-                xlApp.Run("ezsplit.xla!XFValuesOpen", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsplit.xla!XFValuesOpen", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -1673,7 +1673,7 @@ namespace EZSubtotal
     {
             // Called for Level Change
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             string RowLast;
             // Get the Last Label row
             // Try/Catch do figure out if Ribbon is running under Edit Mode
@@ -1696,7 +1696,7 @@ namespace EZSubtotal
                     // SetLastRow is run unqualified, so Excel resolves it among the open macro
                     // workbooks; failures are ignored and the read below takes whatever Srow holds
                     // then.
-                    xlApp.Run("SetLastRow", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                    xlApp.Run("SetLastRow", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 }
                 catch
                 {
@@ -1990,10 +1990,10 @@ namespace EZSubtotal
     private void RunDemo_Click(object sender, RibbonControlEventArgs e)
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("RunDemo1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("RunDemo1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2009,10 +2009,10 @@ namespace EZSubtotal
         private void Video_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotalVideo", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalVideo", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2027,10 +2027,10 @@ namespace EZSubtotal
         private void Purchase_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("SecurelyPurchaseEZSubtotal", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SecurelyPurchaseEZSubtotal", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2042,10 +2042,10 @@ namespace EZSubtotal
         private void Download_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotalDownload", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalDownload", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2057,10 +2057,10 @@ namespace EZSubtotal
         private void WebPage_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotalWebPage", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalWebPage", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2072,10 +2072,10 @@ namespace EZSubtotal
         private void Support_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotalSupport", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalSupport", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2091,10 +2091,10 @@ namespace EZSubtotal
         private void Uninstall_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotalUninstall", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalUninstall", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2106,10 +2106,10 @@ namespace EZSubtotal
         private void About_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotalAbout", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalAbout", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 // The status caption is refreshed only when the macro returns without throwing.
                 this.Status.Label = "Status: " + RegistryUtils.ReadRegKey("Status");
             }
@@ -2130,7 +2130,7 @@ namespace EZSubtotal
     private void SubinPlace_Click(object sender, RibbonControlEventArgs e)
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       string macro = "ezsubtotal.xla!EZSubtotals";
       if (ExcelHelper.getVarSheet("","XCStyles") == "1")
       {
@@ -2149,7 +2149,7 @@ namespace EZSubtotal
         // RowStart must be current before the macro runs.
         GetLastRow();  // Not done after Edit Mode toggle
                 isProcessing = true;
-                xlApp.Run(macro, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run(macro, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2188,10 +2188,10 @@ namespace EZSubtotal
     private void SubCopy_Click(object sender, RibbonControlEventArgs e)
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("EZSubtotals1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotals1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2216,10 +2216,10 @@ namespace EZSubtotal
       }
       // Apply the CommandBars setting through the add-in
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("ezsubtotal.xla!SetIconMenu", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsubtotal.xla!SetIconMenu", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2237,11 +2237,11 @@ namespace EZSubtotal
         // Run the Column Ordering Macro
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EZSubEditOrder", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubEditOrder", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2257,12 +2257,12 @@ namespace EZSubtotal
         private void Hide_Click(object sender, RibbonControlEventArgs e)
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             // Enable Hiding/Unhiding of columns no matter the state of outlining
             isProcessing = true;
             try
             {
-                xlApp.Run("EZSubEditHide", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubEditHide", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2280,11 +2280,11 @@ namespace EZSubtotal
         // Run Formula
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SetTotalStats", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetTotalStats", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2299,12 +2299,12 @@ namespace EZSubtotal
       // Two macros run in turn, each with its own catch, so a failed popup removal still lets
       // SetTotalStatsAll run; if both fail the user sees the notice twice.
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             // Remove the popup, though should not occur
             try
             {
-                xlApp.Run("CreatePopupMenuSubtotal4", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("CreatePopupMenuSubtotal4", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2313,7 +2313,7 @@ namespace EZSubtotal
             // call for formula and workbooks
             try
             {
-                xlApp.Run("SetTotalStatsAll", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetTotalStatsAll", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2331,11 +2331,11 @@ namespace EZSubtotal
         // Run the Show Levels
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SetLevel", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetLevel", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2352,13 +2352,13 @@ namespace EZSubtotal
         // Grand Level Show
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       isProcessing = true;
 
       RegistryUtils.WriteRegKey("Level", "3");
       try
       {
-        xlApp.Run("SetLevel", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("SetLevel", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2376,11 +2376,11 @@ namespace EZSubtotal
         // Run Associated Detail
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EZShowAssociated1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZShowAssociated1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2394,11 +2394,11 @@ namespace EZSubtotal
         // Run Reset Filter
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EZShowAssociated", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZShowAssociated", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2415,11 +2415,11 @@ namespace EZSubtotal
         // Run Demo1 Macro to open the demo data workbook
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("RunDemo1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("RunDemo1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2442,7 +2442,7 @@ namespace EZSubtotal
         // Run Off Macro -- Monitored by Event Handler for ANY type of worksheet
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
             if (ExcelHelper.getVarSheet("", "StatSheet") != "") { return; }
             string OffMacro = "EZSubtotalsOff1";
@@ -2458,7 +2458,7 @@ namespace EZSubtotal
             isProcessing = true;
             try
             {
-                xlApp.Run(OffMacro, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run(OffMacro, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2489,7 +2489,7 @@ namespace EZSubtotal
         // Delete macro
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
       int cntlevel = ExcelHelper.GetOutLineLevel(RowStart+1);
       if (cntlevel == 1)
@@ -2499,7 +2499,7 @@ namespace EZSubtotal
             isProcessing = true;
             try
             {
-                xlApp.Run("EZSubtotalsDelete", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotalsDelete", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2524,11 +2524,11 @@ namespace EZSubtotal
         // Run the Set Description -- SRow Menu actually sets as well
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EditLastRows", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EditLastRows", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2546,11 +2546,11 @@ namespace EZSubtotal
         // Run Bolding macro
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SwitchBold", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SwitchBold", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2564,11 +2564,11 @@ namespace EZSubtotal
         // Run shade macro
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SwitchStyles", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SwitchStyles", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2585,11 +2585,11 @@ namespace EZSubtotal
         // Run the last row set
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EditLastRows", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EditLastRows", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2607,11 +2607,11 @@ namespace EZSubtotal
         private void Sort_Click(object sender, RibbonControlEventArgs e)
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EZSortUp1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSortUp1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2630,13 +2630,13 @@ namespace EZSubtotal
         // Export the visible rows
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
       if (xlApp.Workbooks.Count == 0) { return; }
 
       isProcessing = true;
       try
       {
-        xlApp.Run("EZSubtotalExport", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("EZSubtotalExport", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2659,12 +2659,12 @@ namespace EZSubtotal
     private void DefaultHides_Click(object sender, RibbonControlEventArgs e)
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       if (xlApp.Workbooks.Count == 0) { return; }
       isProcessing = true;
       try
       {
-        xlApp.Run("EZSubHides", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("EZSubHides", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2680,13 +2680,13 @@ namespace EZSubtotal
     private void ShowAll_Click(object sender, RibbonControlEventArgs e)
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       if (xlApp.Workbooks.Count == 0) { return; }
       isProcessing = true;
             // Show all data of subtotaled outlined worksheets and reset the filters
       try
       {
-        xlApp.Run("ShowAll", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("ShowAll", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2704,11 +2704,11 @@ namespace EZSubtotal
     // Toggle Display Gridlines
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
 
       try
       {
-        xlApp.Run("SetDisplayGridlines", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("SetDisplayGridlines", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2725,10 +2725,10 @@ namespace EZSubtotal
     // Toggle Print Gridlines
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       try
       {
-        xlApp.Run("SetPrintGridlines", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("SetPrintGridlines", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2743,11 +2743,11 @@ namespace EZSubtotal
     // Set Column Borders
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SetColumnBorders", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetColumnBorders", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2764,11 +2764,11 @@ namespace EZSubtotal
         // set non-add-in Bolding
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SetBold", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetBold", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2782,11 +2782,11 @@ namespace EZSubtotal
     // set non-add-in Shading
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       isProcessing = true;
       try
       {
-        xlApp.Run("SetStyles", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("SetStyles", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -2801,11 +2801,11 @@ namespace EZSubtotal
             // After the macro the box is set again from BackgroundColor1 with the same not-"0"
             // test as the constructor, so it shows the stored value whatever the click did to it.
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("SetBackgroundColor1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetBackgroundColor1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2829,10 +2829,10 @@ namespace EZSubtotal
             // Same pattern as Row1Color_Click with the BackgroundColor key, but without the
             // isProcessing bracket.
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("SetBackgroundColor", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetBackgroundColor", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2857,10 +2857,10 @@ namespace EZSubtotal
     // Default AutoFilter
     {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("SetEditMode2", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetEditMode2", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2879,12 +2879,12 @@ namespace EZSubtotal
         // EZSubtotals -- subtotal in a copy worksheet
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
                 GetLastRow();  // Not done after Edit Mode toggle
                 isProcessing = true;
-                xlApp.Run("EZSubtotals1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotals1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -2965,7 +2965,7 @@ namespace EZSubtotal
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             GetLastRow();
             if (isDetail() == false)
             {
@@ -2981,7 +2981,7 @@ namespace EZSubtotal
                 cell.Select();
                 isProcessing = true;
                 RegistryUtils.WriteRegKey("RibbonOn", "1");
-                xlApp.Run("ezsplit.xla!XFMakeGroupSheets2", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsplit.xla!XFMakeGroupSheets2", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3005,12 +3005,12 @@ namespace EZSubtotal
         // Split the selected sheets to new workbooks
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
                 GetLastRow();
                 isProcessing = true;
-                xlApp.Run("ezsplit.xla!SplitSelectedSheets", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsplit.xla!SplitSelectedSheets", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3029,7 +3029,7 @@ namespace EZSubtotal
         // Split the selected values to a new worksheet
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
             GetLastRow();
             string msg = "Mult-Value Splitting works with Lists \nbeginning in Cell A1";
@@ -3049,7 +3049,7 @@ namespace EZSubtotal
                 Excel.Range cell = w1.Cells[RowStart, okfield + 1] as Excel.Range;
                 cell.Select();
                 isProcessing = true;
-                xlApp.Run("ezsplit.xla!SelectValueSheets", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsplit.xla!SelectValueSheets", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3086,12 +3086,12 @@ namespace EZSubtotal
         // Open the split folder
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
                 GetLastRow();
                 isProcessing = true;
-                xlApp.Run("ezsplit.xla!XFValuesOpen", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ezsplit.xla!XFValuesOpen", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3109,13 +3109,13 @@ namespace EZSubtotal
         {
             // Show the selected outline level; the macro reads the level from the registry
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             // Level numbers start at 4 for button1 because Grand_Click already uses 3.
             RegistryUtils.WriteRegKey("Level", string.Format("{0}", 3 + level));
             try
             {
-                xlApp.Run("SetLevel", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetLevel", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3164,7 +3164,7 @@ namespace EZSubtotal
         {
             // Run the statistics for the total field whose description matches the menu label
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
             int rk = ExcelHelper.CurRegRow() + 2;
             string rname;
@@ -3190,7 +3190,7 @@ namespace EZSubtotal
             isProcessing = true;
             try
             {
-                xlApp.Run("SetTotalStats", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetTotalStats", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3238,12 +3238,12 @@ namespace EZSubtotal
         {
             // Set the subtotal function; the macro reads the value from the registry
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             RegistryUtils.WriteRegKey("Curval", string.Format("{0}", total));
             isProcessing = true;
             try
             {
-                xlApp.Run("EZSubtotal.xla!SetSum", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZSubtotal.xla!SetSum", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3315,11 +3315,11 @@ namespace EZSubtotal
         // Default format for subtotaling, then remove the format sheet variables
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EZFormat.xla!XCStylesAdd", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZFormat.xla!XCStylesAdd", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3334,7 +3334,7 @@ namespace EZSubtotal
                 try
                 {
                     cell.Select();
-                    xlApp.Run("EZSubtotal.xla!DeleteSheetVars", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                    xlApp.Run("EZSubtotal.xla!DeleteSheetVars", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 }
                 catch
                 {
@@ -3373,11 +3373,11 @@ namespace EZSubtotal
         // Default format for EZ-Format
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             isProcessing = true;
             try
             {
-                xlApp.Run("EZFormat.xla!XCStylesAdd", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("EZFormat.xla!XCStylesAdd", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3397,10 +3397,10 @@ namespace EZSubtotal
         private void SetSplitFolder_Click(object sender, RibbonControlEventArgs e)
         {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("SetSplitFolder", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SetSplitFolder", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3471,11 +3471,11 @@ namespace EZSubtotal
   private void FieldTotal_Click(object sender, RibbonControlEventArgs e)
   {
       Excel.Application xlApp = Globals.ThisAddIn.Application;
-      object num = System.Reflection.Missing.Value;
+      object missing = System.Reflection.Missing.Value;
       Excel.Worksheet w1 = xlApp.ActiveSheet as Excel.Worksheet;
       try
       {
-        xlApp.Run("EditTotalField1", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+        xlApp.Run("EditTotalField1", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
       }
       catch
       {
@@ -3490,10 +3490,10 @@ namespace EZSubtotal
     private void ActivateRegister_Click(object sender, RibbonControlEventArgs e)
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("ActivateReRegisterEZSubtotal", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("ActivateReRegisterEZSubtotal", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 this.Status.Label = "Status: " + RegistryUtils.ReadRegKey("Status");
             }
             catch
@@ -3505,10 +3505,10 @@ namespace EZSubtotal
     private void SelfRegister_Click(object sender, RibbonControlEventArgs e)
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("SelfRegisterEZSubtotal", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("SelfRegisterEZSubtotal", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
                 this.Status.Label = "Status: " + RegistryUtils.ReadRegKey("Status");
             }
             catch
@@ -3525,10 +3525,10 @@ namespace EZSubtotal
         // Ranking Data by Associated Fields and preserve the subtotaling
     {
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("RankEZSubtotal", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("RankEZSubtotal", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
@@ -3545,10 +3545,10 @@ namespace EZSubtotal
         {
             // Categorized Row Height Macro
             Excel.Application xlApp = Globals.ThisAddIn.Application;
-            object num = System.Reflection.Missing.Value;
+            object missing = System.Reflection.Missing.Value;
             try
             {
-                xlApp.Run("XFRowHeightSub", num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num, num);
+                xlApp.Run("XFRowHeightSub", missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
             }
             catch
             {
