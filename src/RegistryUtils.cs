@@ -23,7 +23,7 @@ namespace EZSubtotal
         /// Reads key under the package pkg; pkg "" means the company key itself, where StartUpExcel
         /// is shared by the add-ins.
         /// </summary>
-        public static string ReadRegKy(string pkg, string key)
+        public static string ReadRegKey(string pkg, string key)
         {
             string path = pkg == "" ? Company : Company + "\\" + pkg;
             using (RegistryKey regkey = root.OpenSubKey(path))
@@ -35,7 +35,7 @@ namespace EZSubtotal
 
         public static string ReadRegKey(string key)
         {
-            return ReadRegKy("EZSubtotal", key);
+            return ReadRegKey("EZSubtotal", key);
         }
 
         public static void WriteRegKey(string key, string value)

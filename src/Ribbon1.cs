@@ -1142,7 +1142,7 @@ namespace EZSubtotal
             // screen updating off.
             xlApp.EnableEvents = true;
             xlApp.ScreenUpdating = true;  // needed for SplitSelect.
-            string StartUpFolder = RegistryUtils.ReadRegKy("", "StartUpExcel");
+            string StartUpFolder = RegistryUtils.ReadRegKey("", "StartUpExcel");
             // With a StartUpExcel folder F and XLA "EZSubtotal" the path is F\EZSubtotal.xla; an
             // empty folder value gives "\EZSubtotal.xla".
             string file = StartUpFolder + "\\" + XLA + ".xla";
@@ -3068,7 +3068,7 @@ namespace EZSubtotal
         {
             // Let the user pick a split workbook and open it if not already open
             OpenFileDialog dlg = new OpenFileDialog();
-            dlg.InitialDirectory = RegistryUtils.ReadRegKy("EZSplit", "SplitFolder");
+            dlg.InitialDirectory = RegistryUtils.ReadRegKey("EZSplit", "SplitFolder");
             dlg.ShowDialog();
             string file = dlg.FileName;
             dlg.Dispose();
